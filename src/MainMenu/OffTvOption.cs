@@ -34,8 +34,7 @@ namespace Breakout.MainMenu
 
 		public override void inputENTER()
 		{
-			// Here a missing key defaults to 1, so a first press sets Disabled.
-			if (PlayerPrefs.GetInt ("breakout_offtv", 1) == 0) {
+			if (PlayerPrefs.GetInt ("breakout_offtv", 0) == 0) {
 				modeText.text = "Enabled";
 				// Save value in memory
 				PlayerPrefs.SetInt ("breakout_offtv", 1);

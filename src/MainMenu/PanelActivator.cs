@@ -66,7 +66,7 @@ namespace Breakout.MainMenu
 				}
 			}
 
-			if (Controller.anyControllerButtonB()) {
+			if (Controller.anyControllerButtonB() && !isIgnoreGoBack) {
 				// Resume to previous menu
 				if (goBackMenu != null) {
 					// Activate the previous menu first; deactivating this panel then disables this
@@ -87,7 +87,7 @@ namespace Breakout.MainMenu
 		{
 			isActive = true;
 			activated = true;
-			// Reset on each activation; the value is set but not read in the code shown.
+			// Reset on each activation, so B goes back again until a button asks to ignore it.
 			isIgnoreGoBack = false;
 
 			if (hideMenuOnActivate != null) {
