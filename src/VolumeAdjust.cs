@@ -87,9 +87,9 @@ namespace Breakout
         
         public bool isPlaying()
         {
-            // A clip that is still loading counts as playing. This keeps RandomMusic from picking
-            // another track before this one starts.
-            return sound.isPlaying || sound.clip.loadState == AudioDataLoadState.Loading;
+            // A clip that is still loading, or loaded but not yet started by Update, counts as
+            // playing. This keeps RandomMusic from picking another track before this one starts.
+            return sound.isPlaying || sound.clip.loadState == AudioDataLoadState.Loading || (!dontPlayOnStart && !playOnStartDone);
         }
         
         public void updateVolume()
