@@ -8,10 +8,8 @@ namespace UnityEngine
 {
     public enum AudioDataLoadState
     {
-        Unloaded,
         Loading,
-        Loaded,
-        Failed
+        Loaded
     }
 
     public class AudioClip : Object
