@@ -54,7 +54,6 @@ namespace Breakout.Example
             GameObject root = Obj(display);
             PanelActivator main = Panel("Main", root, null);
             main.rememberLastButton = true;
-            main.gameObject.SetActive(true);
             PanelActivator twoPlayers = Panel("TwoPlayers", root, main);
             PanelActivator player1 = Panel("Player1", root, twoPlayers);
             PanelActivator player2 = Panel("Player2", root, player1);
@@ -125,6 +124,7 @@ namespace Breakout.Example
             PauseMenu pauseMenu = Obj("PauseMenu").AddComponent<PauseMenu>();
             pauseMenu.fadeout = manager.fadeOut;
             pauseMenu.pMenu = Panel("PausePanel", pauseMenu.gameObject, null);
+            pauseMenu.pMenu.gameObject.SetActive(false);
             Link(pauseMenu.pMenu,
                 Button<TextButton>(pauseMenu.pMenu, "Resume", TVMODE.BOTH, null, pauseMenu.unpauseGame),
                 Button<TextButton>(pauseMenu.pMenu, "Pause music", TVMODE.BOTH, null, music.pausePlay),
@@ -228,12 +228,12 @@ namespace Breakout.Example
             return music;
         }
 
-        /// <summary>A panel, hidden until opened, that hides the menu it came from and goes back there with B.</summary>
+        /// <summary>A panel; one opened from another is hidden until then, hides that menu and goes back there with B.</summary>
         private static PanelActivator Panel(string name, GameObject parent, PanelActivator from)
         {
             PanelActivator panel = Obj(name, parent).AddComponent<PanelActivator>();
             panel.hideMenuOnActivate = panel.goBackMenu = from;
-            panel.gameObject.SetActive(false);
+            panel.gameObject.SetActive(from == null);
             return panel;
         }
 
