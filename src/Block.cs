@@ -15,6 +15,9 @@ public class Block : MonoBehaviour
     ///     Liste over power-ups som er mulig å få.
     /// </summary>
     public PowerUp[] powerupList;
+
+    // One generator for all blocks, so blocks broken in the same tick do not draw the same pick.
+    private static System.Random randomtall = new System.Random();
     
     // Kollisjonshderingsmetoden (treffer ikke ballen -> ingenting skjer)
     void OnCollisionEnter(Collision c)
@@ -64,7 +67,6 @@ public class Block : MonoBehaviour
     {
         if (powerupList.Length == 0) return;
 
-        System.Random randomtall = new System.Random();
         // The upper bound of Next is exclusive, so any entry in the list can be picked.
         int powerUpNr = randomtall.Next(0, powerupList.Length);
 		

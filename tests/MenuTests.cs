@@ -71,6 +71,14 @@ namespace Breakout.Tests
             Run("gamepad a", "gamepad a", "gamepad b");
             Assert.True(player2.gameObject.activeSelf);
             Assert.Equal("MainMenu", Scene);
+
+            // A panel that remembers its last button but has no first button still goes back with B
+            PanelActivator noFirstButton = new GameObject("NoFirstButton").AddComponent<PanelActivator>();
+            noFirstButton.rememberLastButton = true;
+            noFirstButton.buttonList = new AbstractButton[0];
+            noFirstButton.goBackMenu = player2;
+            Run("wait 0.1", "gamepad b");
+            Assert.False(noFirstButton.gameObject.activeSelf);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace Breakout.MainMenu
 			if (rememberLastButton) {
 				// Save a record of last active button
 
-				if (activeButton.isActive) {
+				if (activeButton != null && activeButton.isActive) {
 					lastButton = activeButton;
 				}
 				else {
