@@ -83,8 +83,7 @@ public class Block : MonoBehaviour
 		}
 		
         PowerUp pu = Instantiate(powerupList[powerUpNr]);
-        Vector3 target = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-        pu.transform.position = target;
+        pu.transform.position = transform.position;
 		
     }
 }

@@ -37,8 +37,6 @@ namespace Breakout.MainMenu
 
 		private void Update()
 		{
-			bool toggle = true;
-
 			// Countdown toggle between singleplayer and tvoplayer highscore
 			countdown -= Time.deltaTime;
 			if(countdown <= 0)
@@ -47,7 +45,7 @@ namespace Breakout.MainMenu
 				countdown = 7;
 
 				// Flip bool
-				showCoopScore ^= toggle;
+				showCoopScore = !showCoopScore;
 
 				updateHighScore();
 			}

@@ -41,10 +41,8 @@ namespace Breakout.MainMenu
 		// Callback from activate button
 		public void swapMode()
 		{
-			bool toggle = true;
-
-			// XOR with true flips the mode.
-			GameConfig.offTVmode ^= toggle;
+			// Flip the mode.
+			GameConfig.offTVmode = !GameConfig.offTVmode;
 
 			// Swap panels when swapping input mode
 			if(GameConfig.offTVmode) {
